@@ -150,6 +150,7 @@ public class MySavedGame : MonoBehaviour {
 
     public void OnSavedGameSelected ( SelectUIStatus status, ISavedGameMetadata game){
         if (status == SelectUIStatus.SavedGameSelected) {
+            OpenForLoad(game.Filename);
         } else {
         }
     }
@@ -205,6 +206,7 @@ public class MySavedGame : MonoBehaviour {
         if (status == SavedGameRequestStatus.Success) {
             // A successful read with zero bytes counts as no saved game.
             if (_data.Length > 0) {
+                InitWithSavedGame(_data);
             }else{
                 UModule.instance.ShowToast("저장된 데이타가 없습니다.");
             }
@@ -259,6 +261,7 @@ public class MySavedGame : MonoBehaviour {
 
     public void OnSavedGameOpenedForSave(SavedGameRequestStatus status, ISavedGameMetadata game) {
         if (status == SavedGameRequestStatus.Success) {
+            SaveGame(game, ClassToByteArray(data), GetTotalPlayTime());
         } else {
             // handle error
             Debug.Log("Open Fail For Save !!");
@@ -285,6 +288,7 @@ public class MySavedGame : MonoBehaviour {
         if (status == SavedGameRequestStatus.Success) {
             Debug.Log("Save Game Call And Quit!!");
             Debug.Log("SaveWithState : OnSavedGameOpenedForSaveAndQuit : " + Time.time);
+            SaveGameForQuit(game, ClassToByteArray(data), GetTotalPlayTime());
         } else {
             // If the open fails, the app quits without saving.
             Application.Quit();

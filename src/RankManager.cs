@@ -14,6 +14,9 @@ public class RankManager : MonoBehaviour {
 	public Text[] txtRankerScore;
 
 	void Start () {
+		string id = MyConst.GOOGLE_LEADERBOARD_LEVELS[DataManager.miCurrentLevel];
+		MyGoogle.Instance.GetRankTen(id, gameObject, "GetGoogleRanking");
+		MyGoogle.Instance.GetRankTen(id, gameObject, "GetUserScore");
 	}
 
 	void GetGoogleRanking () {

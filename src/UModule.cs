@@ -58,6 +58,7 @@ public class UModule : MonoBehaviour
         // DataManager is loaded after native init and before CheckStatus activates the scene
         // loader.
         DataManager.Instance.Load();
+        QuestManager.Instance.CheckQuest();
 
         this.CheckStatus();
     }

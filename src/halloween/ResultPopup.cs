@@ -158,10 +158,12 @@ namespace halloween
             // SetRecord returns whether this score is a new best, and that choice drives the sound
             // and text below.
             isBest = DataManager.Instance.SetRecord(DataManager.miCurrentLevel, game.Score, Game.instance.scriptTimer.GetTotalPlayTime());
+            GetRankInfo();
 
             SetText();
 
             DataManager.Instance.UpdateQuestCount();
+            DataManager.Instance.UpdateToolTipCount();
         }
 
         void SetText()
