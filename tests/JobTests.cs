@@ -177,7 +177,10 @@ public class JobTests
         World.Lay(enumBubbleKind.red_zombie, enumBubbleKind.red_zombie);
         World.Shooter().type = enumBubbleKind.red_zombie;
         World.Do("shoot -1.9 3");
+        DataManager.quests[0] = new ST_QUEST(0, QuestState.playing, DataManager.quests[0].strDate, 0);
         Host.Wait(62f);
+        Assert.Equal(1, DataManager.quests[0].miCurrent);
+        Assert.Equal(3, DataManager.miTooltipCurrentCount);
         int score = Game.instance.gameData.Score;
         Assert.True(score > 0);
         Assert.Equal(score, DataManager.LevelScores[0]);
@@ -186,7 +189,6 @@ public class JobTests
         Assert.Equal("", World.Text("Ranker0Name"));
         string output = World.Output();
         Assert.Contains("score " + score + " posted to YOUR_LEADERBOARD_ID_01", output);
-        Assert.Equal(1, DataManager.quests.Count(q => D.QUEST_TYPE[q.miIndex] == QuestType.daily_play) == 0 ? 1 : DataManager.quests.First(q => D.QUEST_TYPE[q.miIndex] == QuestType.daily_play).miCurrent);
         World.Do("click ResultPopup ButtonRanking");
         Assert.Contains("leaderboard UI YOUR_LEADERBOARD_ID_01", World.Output());
 
@@ -284,6 +286,13 @@ public class JobTests
         World.Do("click QuestManager GiveQuestReward 1");
         Assert.Equal(QuestState.received, DataManager.quests[0].state);
         Assert.Equal(20, DataManager.miCoin);
+
+        DataManager.quests[1] = new ST_QUEST(10, QuestState.playing, DataManager.quests[0].strDate, 0);
+        World.Do("scene Level");
+        typeof(QuestManager).GetField("timeGameStart", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .SetValue(QuestManager.Instance, DateTime.Now.AddSeconds(-700));
+        World.Do("scene Level");
+        Assert.Equal(QuestState.complete, DataManager.quests[1].state);
     }
 
     [Fact]
@@ -354,7 +363,9 @@ public class JobTests
         MySavedGame.Instance.data.userWealth = 1;
         World.Do("click MySavedGame OpenForLoad SavedGame");
         Assert.Equal(9, MySavedGame.Instance.data.userWealth);
+        MySavedGame.Instance.data.userWealth = 2;
         World.Do("click MySavedGame ShowSelectSavedGame");
+        Assert.Equal(9, MySavedGame.Instance.data.userWealth);
         World.Do("click MySavedGame OpenForDelete SavedGame");
         Assert.Contains("showToast(구글에 저장된 데이터를 초기화 하였습니다., 0)", World.Output());
         World.Do("click MySavedGame OpenForSaveAndQuit SavedGame");
