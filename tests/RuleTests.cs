@@ -278,3 +278,56 @@ public class RuleTests
         Assert.Equal("0", World.Text("ResultScore"));
     }
 }
+
+public class SpecialBubbleTests
+{
+    [Fact]
+    public void A_pumpkin_takes_the_shots_colour_and_an_x_special_gives_its_item()
+    {
+        Game game = World.Round();
+        enumBubbleKind r = enumBubbleKind.red_zombie, b = enumBubbleKind.blue_ghost;
+        World.Lay(r, b, b, b, enumBubbleKind.item_pumpkin, b, b, b, b, r);
+        World.Shooter().type = r;
+        World.Do("shoot 0 3");
+        Host.Wait(1f);
+        Assert.DoesNotContain(World.Board(), x => x.type == r || x.type == enumBubbleKind.item_pumpkin);
+        Assert.Equal(7, World.Board().Count);
+
+        World.Lay(b, b, b, b, enumBubbleKind.item_x_cannon, b, b, b, b, b);
+        World.Shooter().type = r;
+        World.Do("shoot 0 3");
+        Host.Wait(1.5f);
+        Assert.Equal(enumBubbleKind.item_cannon, World.Shooter().type);
+        Assert.Equal("Cannon", World.Shooter().tag);
+    }
+
+    [Fact]
+    public void The_cannon_passes_through_and_the_magic_items_work_from_their_buttons()
+    {
+        Game game = World.Round(enumGameMode.item_unlimit, 7, enumBubbleKind.item_cannon, enumBubbleKind.item_erase, enumBubbleKind.item_snow);
+        World.Lay(Enumerable.Repeat(enumBubbleKind.blue_ghost, 10).ToArray());
+        World.Do("click BoostButton0 ButtonClicked");
+        Host.Wait(1.2f);
+        World.Do("shoot 0 3");
+        Host.Wait(0.5f);
+        Assert.Equal(8, World.Board().Count);
+        Assert.All(World.Board(), x => Assert.False(x.GetComponent<Collider2D>().isTrigger));
+
+        World.Do("click BoostButton2 ButtonClicked");
+        Assert.True(game.scriptFrozen.objFrost.activeSelf);
+        Assert.True(game.scriptTimer.IsActiveItem());
+        Host.Wait(10.1f);
+        Assert.False(game.scriptFrozen.objFrost.activeSelf);
+
+        World.Do("click BoostButton1 ButtonClicked");
+        Host.Wait(3f);
+        Assert.Empty(World.Board());
+        Assert.Equal(enumState.TARGETING, game.State);
+
+        Host.Wait(8f);
+        int remain = game.scriptTimer.GetRemainTime();
+        game.UseItem(enumBubbleKind.item_timestop, D.POS_ITEM_BUBBLE, true);
+        Host.Wait(0.6f);
+        Assert.InRange(game.scriptTimer.GetRemainTime(), remain + 9, remain + 10);
+    }
+}
