@@ -168,9 +168,7 @@ public static class Host
         else
         {
             Type type = typeof(DataManager).Assembly.GetType(target) ?? typeof(DataManager).Assembly.GetType("halloween." + target);
-            BindingFlags flags = BindingFlags.Static | BindingFlags.Public;
-            receiver = type?.GetProperty("Instance", flags)?.GetValue(null) ?? type?.GetField("instance", flags)?.GetValue(null)
-                ?? type?.GetField("Instance", flags)?.GetValue(null);
+            receiver = type?.GetProperty("Instance", BindingFlags.Static | BindingFlags.Public)?.GetValue(null);
             if (receiver != null) m = Method(type, method, args.Length);
         }
         if (m == null)

@@ -94,11 +94,6 @@ public static class LeanTween
         if (callOnComplete && d.mOnComplete != null) d.mOnComplete();
     }
 
-    public static void cancel(GameObject obj)
-    {
-        sTweens.RemoveAll(x => x.mObject == obj);
-    }
-
     internal static void Update(float dt)
     {
         foreach (LTDescr d in sTweens.ToArray())

@@ -140,7 +140,7 @@ public class RuleTests
 
         data.AddSelectedItem(enumBubbleKind.item_pumpkin);
         data.AddSelectedItem(enumBubbleKind.item_pumpkin);
-        Assert.Equal(1, DataManager.listItemSelected.Count);
+        Assert.Single(DataManager.listItemSelected);
         data.RemoveSelectedItem(enumBubbleKind.item_pumpkin);
         Assert.False(data.CheckItemSelected(enumBubbleKind.item_pumpkin));
     }

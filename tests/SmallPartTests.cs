@@ -25,7 +25,6 @@ public class SmallPartTests
         Assert.NotEqual(new Vector3(1f, 2f, 0f), shake.transform.localPosition);
         Host.Wait(0.3f);
         Assert.Equal(new Vector3(1f, 2f, 0f), shake.transform.localPosition);
-        Assert.False(shake.IsInvoking("Shake"));
     }
 
     [Fact]

@@ -27,8 +27,6 @@ public static class World
         DataManager.listItemSelected = null;
         DataManager.gameMode = enumGameMode.basic;
         DataManager.mbRewardVideo = false;
-        DataManager.quests = null;
-        DataManager.items = null;
         Advertisement.standInReady = true;
         Advertisement.standInResult = ShowResult.Finished;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;

@@ -27,7 +27,6 @@ namespace UnityEngine
         }
 
         public void SetPixel(int x, int y, Color color) { mPixels[y * width + x] = color; }
-        public Color GetPixel(int x, int y) => mPixels[y * width + x];
         public void Apply() { }
     }
 
@@ -75,7 +74,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(int nameID, float value) { mFloats[nameID] = value; }
-        public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
         public float GetFloat(int nameID) => mFloats.TryGetValue(nameID, out float v) ? v : 0f;
     }
 
@@ -129,17 +127,10 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public bool isPlaying { get; private set; }
-        /// <summary>The clip heard last, for a reader of this stand-in.</summary>
-        public AudioClip lastPlayed { get; private set; }
 
-        public void Play()
-        {
-            isPlaying = true;
-            lastPlayed = clip;
-        }
-
+        public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
-        public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class Canvas : Behaviour { }

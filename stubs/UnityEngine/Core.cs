@@ -9,7 +9,6 @@ namespace UnityEngine
 {
     public enum HideFlags { None = 0, HideInHierarchy = 1, DontSave = 52, HideAndDontSave = 61 }
     public enum Space { World, Self }
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -29,8 +28,6 @@ namespace UnityEngine
 
         public virtual string name { get { return mName; } set { mName = value; } }
         public HideFlags hideFlags { get; set; }
-
-        public int GetInstanceID() => mId;
 
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.mbDestroyed;
 
@@ -58,7 +55,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             Engine.Clone(original, null, t => { t.position = position; t.rotation = rotation; });
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Clone(original, parent, null);
     }
 
     public sealed class GameObject : Object
@@ -134,31 +130,14 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T mine = GetComponent<T>();
-            if (mine != null) return mine;
-            foreach (Transform child in transform.mChildren)
-            {
-                T found = child.gameObject.GetComponentInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
-
         public bool CompareTag(string t) => tag == t;
 
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName)
         {
             bool received = false;
             foreach (Component c in mComponents.ToArray())
-                if (c is MonoBehaviour mb && !mb.mbDestroyed)
-                    received |= Engine.Call(mb, methodName, value == null ? null : new object[] { value });
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError(string.Format("SendMessage {0} has no receiver on {1}!", methodName, name));
+                if (c is MonoBehaviour mb && !mb.mbDestroyed) received |= Engine.Call(mb, methodName, null);
+            if (!received) Debug.LogError(string.Format("SendMessage {0} has no receiver on {1}!", methodName, name));
         }
 
         /// <summary>The first active object with that name.</summary>
@@ -181,10 +160,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() => mGameObject.GetComponent<T>();
         public Component GetComponent(Type type) => mGameObject.GetComponent(type);
-        public T GetComponentInChildren<T>() => mGameObject.GetComponentInChildren<T>();
         public bool CompareTag(string t) => mGameObject.CompareTag(t);
-        public void SendMessage(string methodName) => mGameObject.SendMessage(methodName);
-        public void SendMessage(string methodName, object value) => mGameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
@@ -217,18 +193,14 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopCoroutine(Coroutine routine) => Engine.StopCoroutine(routine);
-        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => Engine.Invoke(this, methodName, time, -1f);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.Invoke(this, methodName, time, repeatRate);
         public void CancelInvoke() => Engine.CancelInvoke(this, null);
         public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
-        public bool IsInvoking(string methodName) => Engine.IsInvoking(this, methodName);
-
-        public static void print(object message) => Debug.Log(message);
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform mParent;
         internal readonly List<Transform> mChildren = new List<Transform>();
@@ -240,10 +212,6 @@ namespace UnityEngine
         public Quaternion localRotation { get { return mLocalRotation; } set { mLocalRotation = value; } }
         public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
         public Transform parent { get { return mParent; } set { SetParent(value, true); } }
-        public Transform root => mParent == null ? this : mParent.root;
-        public int childCount => mChildren.Count;
-        public Transform GetChild(int index) => mChildren[index];
-        public IEnumerator GetEnumerator() => mChildren.ToArray().GetEnumerator();
 
         public Vector3 lossyScale => mParent == null ? mLocalScale : Vector3.Scale(mParent.lossyScale, mLocalScale);
 
@@ -261,7 +229,6 @@ namespace UnityEngine
 
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
 
@@ -276,8 +243,6 @@ namespace UnityEngine
         {
             position += relativeTo == Space.Self ? rotation * translation : translation;
         }
-
-        public void SetParent(Transform newParent) => SetParent(newParent, true);
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {

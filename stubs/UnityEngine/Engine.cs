@@ -6,7 +6,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
-using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -313,9 +312,6 @@ namespace UnityEngine
         {
             sInvokes.RemoveAll(e => e.mb == (Object)mb && (method == null || e.method == method));
         }
-
-        internal static bool IsInvoking(MonoBehaviour mb, string method) =>
-            sInvokes.Exists(e => e.mb == (Object)mb && e.method == method);
 
         static void RunInvokes()
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 one => new Vector2(1f, 1f);
         public static Vector2 up => new Vector2(0f, 1f);
-        public static Vector2 right => new Vector2(1f, 0f);
 
         public float sqrMagnitude => x * x + y * y;
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
@@ -146,24 +145,17 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        /// <summary>Degrees about z, the only axis a 2D scene turns on.</summary>
-        public float zAngle => (float)(Math.Atan2(2.0 * (w * z + x * y), 1.0 - 2.0 * (y * y + z * z)) * 180.0 / Math.PI);
-
         public override string ToString() => string.Format("({0:F3}, {1:F3}, {2:F3}, {3:F3})", x, y, z, w);
     }
 
     public static class Mathf
     {
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = (float)(Math.PI / 180.0);
         public static float Clamp(float v, float min, float max) => v < min ? min : (v > max ? max : v);
         public static int Clamp(int v, int min, int max) => v < min ? min : (v > max ? max : v);
         public static float Min(float a, float b) => a < b ? a : b;
         public static int Min(int a, int b) => a < b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static float Abs(float v) => Math.Abs(v);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
     }
 
@@ -174,7 +166,6 @@ namespace UnityEngine
         public static Color red => new Color(1f, 0f, 0f);
         public static Color black => new Color(0f, 0f, 0f);
         public static Color white => new Color(1f, 1f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
     }
 
     public struct Rect

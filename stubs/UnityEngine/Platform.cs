@@ -13,10 +13,9 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime => Engine.STEP;
         public static float fixedDeltaTime => Engine.STEP;
-        public static int frameCount => Engine.frameCount;
     }
 
-    public enum KeyCode { None, Escape, Menu, UpArrow, DownArrow, LeftArrow, RightArrow, Space, Return }
+    public enum KeyCode { None, Escape, Menu, UpArrow, DownArrow }
 
     /// <summary>The host sets the mouse and keys; Down and Up hold for the one frame they change in.</summary>
     public static class Input
@@ -65,7 +64,6 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButton(int button) => button == 0 && sFrameHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && sFrameHeld && !sWasHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && !sFrameHeld && sWasHeld;
         public static bool GetKey(KeyCode key) => sFrameKeys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => sFrameKeys.Contains(key) && !sPrevKeys.Contains(key);
@@ -133,8 +131,6 @@ namespace UnityEngine
         /// <summary>The host and tests may set it.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-        public static bool isPlaying => true;
-
         public static void Quit()
         {
             Console.WriteLine("Application.Quit");
@@ -193,7 +189,6 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static void SetString(string key, string value) { Values[key] = value ?? string.Empty; }
-        public static bool HasKey(string key) => Values.ContainsKey(key);
 
         public static void Save()
         {
@@ -243,8 +238,6 @@ namespace UnityEngine
             Print(mClass + "." + methodName, args);
             return Answer<T>();
         }
-
-        public void CallStatic(string methodName, params object[] args) => Print(mClass + "." + methodName, args);
 
         public T CallStatic<T>(string methodName, params object[] args)
         {

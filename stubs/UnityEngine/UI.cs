@@ -3,16 +3,12 @@
 // set on a prefab follow it into its copies, as inspector wiring does.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine.Events
 {
     public class UnityEvent<T0> : IRemap
     {
         readonly List<KeyValuePair<Object, string>> mPersistent = new List<KeyValuePair<Object, string>>();
-        readonly List<Action<T0>> mListeners = new List<Action<T0>>();
-
-        public void AddListener(Action<T0> call) { mListeners.Add(call); }
 
         /// <summary>A call to a script's method by name, as the inspector sets one up.</summary>
         public void AddPersistentListener(Object target, string methodName)
@@ -24,7 +20,6 @@ namespace UnityEngine.Events
         {
             foreach (KeyValuePair<Object, string> call in mPersistent)
                 if (call.Key is MonoBehaviour mb && mb) Engine.Call(mb, call.Value, null);
-            foreach (Action<T0> call in mListeners.ToArray()) call(arg);
         }
 
         object IRemap.Remap(Dictionary<Object, Object> map)
