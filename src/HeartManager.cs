@@ -1,5 +1,4 @@
 using System;
-using UnityEngine;
 
 /// <summary>
 /// Recharges hearts with time: one every HEART_CHARGE_SECONDS up to MAX_HEART, keeping the part of
