@@ -50,11 +50,17 @@ public static class LeanTween
         return d;
     }
 
+    /// <summary>From the value get reads at the start, to the target, through set.</summary>
+    static LTDescr Towards(GameObject obj, Vector3 to, float time, Func<Vector3> get, Action<Vector3> set)
+    {
+        Vector3 from = Vector3.zero;
+        return Add(obj, time, r => from = get(), r => set(Vector3.Lerp(from, to, r)));
+    }
+
     public static LTDescr moveLocal(GameObject obj, Vector3 to, float time)
     {
         Transform t = obj.transform;
-        Vector3 from = Vector3.zero;
-        return Add(obj, time, r => from = t.localPosition, r => t.localPosition = Vector3.Lerp(from, to, r));
+        return Towards(obj, to, time, () => t.localPosition, v => t.localPosition = v);
     }
 
     public static LTDescr moveLocalY(GameObject obj, float to, float time)
@@ -68,15 +74,13 @@ public static class LeanTween
     public static LTDescr move(GameObject obj, Vector3 to, float time)
     {
         Transform t = obj.transform;
-        Vector3 from = Vector3.zero;
-        return Add(obj, time, r => from = t.position, r => t.position = Vector3.Lerp(from, to, r));
+        return Towards(obj, to, time, () => t.position, v => t.position = v);
     }
 
     public static LTDescr scale(GameObject obj, Vector3 to, float time)
     {
         Transform t = obj.transform;
-        Vector3 from = Vector3.zero;
-        return Add(obj, time, r => from = t.localScale, r => t.localScale = Vector3.Lerp(from, to, r));
+        return Towards(obj, to, time, () => t.localScale, v => t.localScale = v);
     }
 
     public static LTDescr rotateAround(GameObject obj, Vector3 axis, float add, float time)
