@@ -249,6 +249,18 @@ public class RuleTests
     }
 
     [Fact]
+    public void Before_sign_in_saving_commits_nothing_and_save_and_quit_quits_at_once()
+    {
+        World.Start();
+        World.Do("click MySavedGame OpenForSave SavedGame");
+        Assert.Contains("Start OpenForSave", World.Output());
+        Assert.DoesNotContain("committed", World.Output());
+        World.Do("click MySavedGame OpenForSaveAndQuit SavedGame");
+        Assert.True(Engine.quit);
+        Assert.Equal(0, Engine.errorCount);
+    }
+
+    [Fact]
     public void Leaderboards_keep_the_best_list_the_top_ten_in_order_and_the_player()
     {
         World.Start();

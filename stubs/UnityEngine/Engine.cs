@@ -90,6 +90,7 @@ namespace UnityEngine
             Input.Reset();
             Physics2D.Reset();
             LeanTween.Reset();
+            Social.Active = new SocialPlatforms.Local();
         }
 
         public static void Step()

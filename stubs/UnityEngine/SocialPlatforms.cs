@@ -1,6 +1,7 @@
 // Stand-in for Unity's Social API (UnityEngine.Social and UnityEngine.SocialPlatforms): the
 // interfaces that a platform such as Play Games fills in, and Social, which passes each call to
-// Social.Active.
+// Social.Active. Until a plug-in activates itself, Social.Active is a plain local platform whose
+// user is not signed in: sign-in and reports answer false, loads answer empty.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -33,6 +34,20 @@ namespace UnityEngine.SocialPlatforms
         void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback);
         void ShowLeaderboardUI();
     }
+
+    /// <summary>The platform in place before a plug-in activates itself; no one is signed in.</summary>
+    public class Local : ISocialPlatform, ILocalUser
+    {
+        public ILocalUser localUser => this;
+        public string userName => string.Empty;
+        public string id => string.Empty;
+        public Texture2D image => null;
+        public bool authenticated => false;
+        public void Authenticate(Action<bool> callback) { if (callback != null) callback(false); }
+        public void ReportScore(long score, string board, Action<bool> callback) { if (callback != null) callback(false); }
+        public void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) => callback(new IUserProfile[0]);
+        public void ShowLeaderboardUI() { }
+    }
 }
 
 namespace UnityEngine
@@ -41,7 +56,7 @@ namespace UnityEngine
 
     public static class Social
     {
-        public static ISocialPlatform Active { get; set; }
+        public static ISocialPlatform Active { get; set; } = new Local();
         public static ILocalUser localUser => Active.localUser;
         public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
         public static void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback) => Active.LoadUsers(userIDs, callback);
