@@ -20,6 +20,7 @@ public class CameraShake : MonoBehaviour {
 	public void StartShake( float _time )
 	{
 		shake = _time;
+        CancelInvoke("Shake");
         InvokeRepeating("Shake", 0.0f, 0.01f);
     }
 

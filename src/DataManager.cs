@@ -334,12 +334,12 @@ public class DataManager
 
 	/// <summary>
 	/// The next unlock needs 50 times the index of the next level; with level 3 the last opened,
-	/// the target is 50 * 4 = 200. Near the final level no new target is set and the old one stays.
+	/// the target is 50 * 4 = 200. Once every level is open no new target is set and the old one stays.
 	/// </summary>
 	public void MakeTooltip()
 	{
 		int index = GetLastOpened () + 1;
-		if (index >= D.MAX_LEVEL - 1) 
+		if (index >= D.MAX_LEVEL) 
 		{
 			return;
 		}

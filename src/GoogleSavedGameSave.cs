@@ -11,10 +11,9 @@ public class GoogleSavedGameSave : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
     }
 
-    void Start()
+    void OnEnable()
     {
-        // Start runs only on first activation, so reopening the popup shows the texts from its
-        // first showing.
+        // Runs on every showing, so reopening the popup shows the current play times.
         SetText();
     }
 

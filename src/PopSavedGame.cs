@@ -13,13 +13,12 @@ public class PopSavedGame : MonoBehaviour {
         DontDestroyOnLoad (gameObject);
     }
 	
-	void Start () {
+	void OnEnable () {
         SetText ();
 	}
 
     /// <summary>
-    /// Filled once in Start, so values that change later are not refreshed when the popup is shown
-    /// again.
+    /// Filled on every showing, so the popup shows the saved game last read.
     /// </summary>
     void SetText() {
         txtDataInfo.text = string.Format("재산: {0}\n레벨: {1}", MyGoogle.Instance.pData.userWealth, MyGoogle.Instance.pData.userLevel);

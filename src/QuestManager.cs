@@ -60,9 +60,8 @@ public class QuestManager
     {
         TimeSpan term = DateTime.Now - timeStageStart;
 
-        // TimeSpan.Minutes is the minutes component (0-59), not the total, so a stage of 1 h 5 min
-        // reports 5.
-        UpdateQuestPlayTime(term.Minutes);
+        // Whole minutes in total, so a stage of 1 h 5 min reports 65.
+        UpdateQuestPlayTime((int)term.TotalMinutes);
         DataManager.Instance.Save();
 
         timeStageStart = DateTime.Now;

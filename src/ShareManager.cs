@@ -11,8 +11,8 @@ using System.IO;
 public class ShareManager : MonoBehaviour
 {
     /// <summary>
-    /// Every share method writes into this one Intent, so extras set by an earlier share stay on it
-    /// until overwritten. Both statics are null until Init runs.
+    /// Every share method writes into this one Intent; the text shares remove the image stream that
+    /// an earlier capture share put on it. Both statics are null until Init runs.
     /// </summary>
     static AndroidJavaObject objIntent;
     static AndroidJavaClass classIntent = null;
@@ -30,6 +30,7 @@ public class ShareManager : MonoBehaviour
         AndroidJavaObject uriobj = new AndroidJavaObject("android.content.Intent");
         objIntent.Call<AndroidJavaObject>("setAction", classIntent.GetStatic<string>("ACTION_SEND"));
         objIntent.Call<AndroidJavaObject>("putExtra", classIntent.GetStatic<string>("EXTRA_SUBJECT"), "Bubble Witch PangPang");
+        objIntent.Call("removeExtra", classIntent.GetStatic<string>("EXTRA_STREAM"));
         objIntent.Call<AndroidJavaObject>("setType", "text/plain");
         objIntent.Call<AndroidJavaObject>("putExtra", classIntent.GetStatic<string>("EXTRA_TEXT"), "https://play.google.com/store/apps/details?id=kr.lannonia.bubblewitchpang");
         AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -42,6 +43,7 @@ public class ShareManager : MonoBehaviour
         AndroidJavaObject uriobj = new AndroidJavaObject("android.content.Intent");
         objIntent.Call<AndroidJavaObject>("setAction", classIntent.GetStatic<string>("ACTION_SEND"));
         objIntent.Call<AndroidJavaObject>("putExtra", classIntent.GetStatic<string>("EXTRA_SUBJECT"), _subject);
+        objIntent.Call("removeExtra", classIntent.GetStatic<string>("EXTRA_STREAM"));
         objIntent.Call<AndroidJavaObject>("setType", "text/plain");
         objIntent.Call<AndroidJavaObject>("putExtra", classIntent.GetStatic<string>("EXTRA_TEXT"), _extraText);
         AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -76,6 +76,9 @@ public class JobTests
         World.Do("aim 0 3");
         Assert.True(Game.instance.scriptLiner.objGhost.activeSelf);
         Assert.True(World.Find<LineRenderer>("DotLiner1").enabled);
+        Assert.False(World.Find<LineRenderer>("DotLiner2").enabled);
+        World.Do("aim -2.8 0.6");
+        Assert.True(World.Find<LineRenderer>("DotLiner2").enabled);
         World.Do("shoot 0 3");
         Bubble shot = World.Board().Single(b => b.row == 2);
         Assert.Equal(0.04f, shot.transform.localPosition.x, 2);
@@ -115,6 +118,12 @@ public class JobTests
         Assert.Equal(2, PlayerPrefs.GetInt("item_eyebomb_amount"));
         Host.Wait(1.2f);
         Assert.Equal(enumBubbleKind.item_eyebomb, World.Shooter().type);
+        World.Do("shoot 0 3");
+        World.Do("click BoostButton0 ButtonClicked");
+        Assert.Equal("1", World.Text("BoostButton0Count"));
+        World.Do("click Game OpenPausePopup");
+        Host.Wait(1.2f);
+        Assert.Equal(enumState.PAUSE, Game.instance.State);
 
         World.Round(enumGameMode.survival, 7, enumBubbleKind.item_eyebomb);
         Assert.True(World.Find("BoostButton0").transform.Find("Lock").gameObject.activeSelf);
@@ -131,6 +140,7 @@ public class JobTests
         World.Do("shoot 0 3");
         Host.Wait(2f);
         Assert.Equal(6, World.Board().Count);
+
     }
 
     [Fact]
@@ -152,6 +162,17 @@ public class JobTests
         Assert.Equal(0, PlayerPrefs.GetInt("mbMusic", 1));
         World.Do("click PausePopup ButtonResume");
         Assert.Equal(enumState.COUNTDOWN_TO_RESUME, Game.instance.State);
+        Host.Wait(4.1f);
+        Assert.Equal(enumState.TARGETING, Game.instance.State);
+
+        Input.SetMouse(new Vector3(0f, 3f, 0f), true);
+        Host.Step(1);
+        Input.SetMouse(new Vector3(0f, 3f, 0f), false);
+        Host.Step(1);
+        World.Do("click Game OpenPausePopup");
+        Host.Wait(3f);
+        Assert.Equal(enumState.PAUSE, Game.instance.State);
+        World.Do("click PausePopup ButtonResume");
         Host.Wait(4.1f);
         Assert.Equal(enumState.TARGETING, Game.instance.State);
 
@@ -215,6 +236,10 @@ public class JobTests
         Assert.Equal(30, game.gameData.Score);
         Assert.Equal(0.03f, World.Find<Image>("ProgressBar").fillAmount, 3);
         Assert.Equal(-280f + 420f * 0.03f, World.Find("User").transform.localPosition.x, 2);
+
+        game.scriptProgress.SetInfo(game.gameData, new int[] { 20 });
+        Host.Step(2);
+        Assert.Equal(0, Engine.errorCount);
     }
 
     [Fact]
@@ -350,6 +375,10 @@ public class JobTests
         Assert.Equal("총 놀이 시간 0시간 0분", World.Text("PlayTime"));
         World.Do("click GoogleSavedGameSave BtnOk");
         Assert.Contains("android: kr.lannonia.bubblewitchpang.NativePlugin.showToast(서버에 안전하게 저장되었습니다., 0)", World.Output());
+        DataManager.LevelPlayTimes[0] = 7500;
+        World.Do("click HistoryManager BtnSave");
+        Assert.Equal("총 놀이 시간 2시간 5분", World.Text("PlayTimeLocal"));
+        World.Do("click GoogleSavedGameSave BtnOk");
 
         MySavedGame.Instance.data.userWealth = 77;
         World.Do("click HistoryManager BtnLoad");
@@ -357,6 +386,12 @@ public class JobTests
         World.Do("click PopSavedGame BtnOk");
         Assert.Equal(0, MySavedGame.Instance.data.userWealth);
         Assert.False(World.Find("PopSavedGame") != null);
+        MySavedGame.Instance.data.userWealth = 77;
+        World.Do("click HistoryManager BtnSave");
+        World.Do("click GoogleSavedGameSave BtnOk");
+        World.Do("click HistoryManager BtnLoad");
+        Assert.Equal("재산: 77\n레벨: 1", World.Text("DataInfo"));
+        World.Do("click PopSavedGame BtnOk");
 
         MySavedGame.Instance.data.userWealth = 9;
         World.Do("click MySavedGame OpenForSave SavedGame");

@@ -21,6 +21,7 @@ namespace halloween
         Rigidbody2D rb;
         bool ballInPlay;
         Vector3 originalPos;
+        int miShakeId;
 
         void Awake()
         {
@@ -350,16 +351,17 @@ namespace halloween
 
         public void TweenShake()
         {
-            LeanTween.rotateAround(this.gameObject, Vector3.up, 1.0f, 0.2f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(3);
+            miShakeId = LeanTween.rotateAround(this.gameObject, Vector3.up, 1.0f, 0.2f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(3).id;
         }
 
         public void TweenShakeStop()
         {
-            // This starts a new endless shake and cancels it by its own id. Any shake started
-            // earlier on this object is not cancelled here.
+            // This starts a new endless shake and cancels it by its own id, then cancels the shake
+            // that TweenShake started.
             var id = LeanTween.rotateAround(this.gameObject, Vector3.up, 1.0f, 0.2f).setEase(LeanTweenType.easeShake).setLoopClamp().setRepeat(-1).id;
 
             LeanTween.cancel(this.gameObject, id, false);
+            LeanTween.cancel(this.gameObject, miShakeId, false);
         }
 
         public void Comback()

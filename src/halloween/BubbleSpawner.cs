@@ -737,8 +737,11 @@ namespace halloween
                     Game.instance.SetState(enumState.EQUIP);
                 }
             }
-
-            
+            else
+            {
+                // Nothing in the blast: the next bubble is still equipped.
+                Game.instance.SetState(enumState.EQUIP);
+            }
         }
 
         private void RemoveEyeBombList()

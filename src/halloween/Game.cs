@@ -99,6 +99,15 @@ namespace halloween
             if (_state == state)
                 return;
 
+            // A shot or item button pending when the pause opened still equips the next bubble,
+            // but only RESUME returns to TARGETING.
+            if ((state == enumState.PAUSE || state == enumState.COUNTDOWN_TO_RESUME) && (_state == enumState.EQUIP || _state == enumState.TARGETING))
+            {
+                if (_state == enumState.EQUIP)
+                    scriptBubble.Equip();
+                return;
+            }
+
             state = _state;
 
             switch (state)

@@ -120,14 +120,14 @@ namespace halloween
 
         void ClampRotation()
         {
-            Quaternion localRotation = transform.rotation;
+            Vector3 localRotation = transform.eulerAngles;
             
-            if (localRotation.z < 85)
-                Mathf.Clamp(localRotation.z, 0, 85);
+            if (localRotation.z < 180)
+                localRotation.z = Mathf.Clamp(localRotation.z, 0, 85);
             else
-                Mathf.Clamp(localRotation.z, 275, 360);
+                localRotation.z = Mathf.Clamp(localRotation.z, 275, 360);
 
-            transform.rotation = localRotation;
+            transform.eulerAngles = localRotation;
         }
 
         void DrawDirections()
@@ -176,8 +176,6 @@ namespace halloween
                     {
                         dotLiner2.StopDraw();
                     }
-
-                    dotLiner2.StartDraw(FirstPoint, secondHit.point);
                 }
                 else
                 {

@@ -38,6 +38,7 @@ namespace halloween
         {
             game = _game;
             miScores = scores;
+            MAX_RANK = miScores.Length;
             miTargetIndex = 0;
             // miTarget is the points still needed to reach the current target score, measured from
             // miStartScore.
@@ -116,6 +117,8 @@ namespace halloween
                 {
                     miTargetIndex = MAX_RANK - 1;
                     mfProgress = 1f;
+                    imgProgress.fillAmount = mfProgress;
+                    objUser.transform.localPosition = new Vector3(endX, 0f, 0f);
                     return;
                 }
                 miTarget = miScores[miTargetIndex] - game.Score;

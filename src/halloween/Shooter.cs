@@ -52,6 +52,8 @@ namespace halloween
                 case enumShooterTask.Swap:
                     break;
             }
+            // Every task ends within DoTask, so the next queued one may run.
+            mbTaskEnd = true;
         }
     }
 }

@@ -227,6 +227,12 @@ namespace UnityEngine
             set { mLocalRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
         }
 
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
+        }
+
         public Vector3 up => rotation * Vector3.up;
         public Vector3 right => rotation * Vector3.right;
 

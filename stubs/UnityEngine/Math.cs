@@ -86,6 +86,20 @@ namespace UnityEngine
             return Axis(Vector3.up, ey) * Axis(Vector3.right, ex) * Axis(Vector3.forward, ez);
         }
 
+        /// <summary>Degrees from 0 to 360, the inverse of Euler.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                double ex = Math.Asin(Math.Max(-1.0, Math.Min(1.0, -2.0 * (y * z - w * x))));
+                double ey = Math.Atan2(2.0 * (x * z + w * y), 1.0 - 2.0 * (x * x + y * y));
+                double ez = Math.Atan2(2.0 * (x * y + w * z), 1.0 - 2.0 * (x * x + z * z));
+                return new Vector3(Degrees(ex), Degrees(ey), Degrees(ez));
+            }
+        }
+
+        static float Degrees(double radians) => (float)((radians * 180.0 / Math.PI + 360.0) % 360.0);
+
         public static Quaternion AngleAxis(float angle, Vector3 axis) => Axis(axis.normalized, angle);
 
         static Quaternion Axis(Vector3 n, float degrees)
