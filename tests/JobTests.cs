@@ -140,7 +140,6 @@ public class JobTests
         World.Do("shoot 0 3");
         Host.Wait(2f);
         Assert.Equal(6, World.Board().Count);
-
     }
 
     [Fact]
@@ -165,8 +164,7 @@ public class JobTests
         Host.Wait(4.1f);
         Assert.Equal(enumState.TARGETING, Game.instance.State);
 
-        Input.SetMouse(new Vector3(0f, 3f, 0f), true);
-        Host.Step(1);
+        World.Do("aim 0 3");
         Input.SetMouse(new Vector3(0f, 3f, 0f), false);
         Host.Step(1);
         World.Do("click Game OpenPausePopup");
