@@ -362,12 +362,12 @@ public class DataManager
 
 	
 	/// <summary>
-	/// Bubble kinds below normal_item encode color and pattern as kind = color * 6 + pattern; kind
+	/// Bubble kinds below item_time encode color and pattern as kind = color * 6 + pattern; kind
 	/// 14 is color 2, pattern 2.
 	/// </summary>
 	public void AddBubbleCount(enumBubbleKind _kind)
 	{
-		if (_kind >= enumBubbleKind.normal_item) {
+		if (_kind >= enumBubbleKind.item_time) {
 			return;
 		}
 		int i_cIndex = (int) _kind / 6;
@@ -417,9 +417,9 @@ public class DataManager
 		}
 
 		for (int i = 0; i < D.ITEM_KIND; i++) {
-			// Power-up kinds are assumed to sit at consecutive enum values from 40, in the same
-			// order as miaItemCount.
-			items [i].kind = (enumBubbleKind)(40 + i);
+			// Power-up kinds are assumed to sit at consecutive enum values from item_snow, in the
+			// same order as miaItemCount.
+			items [i].kind = enumBubbleKind.item_snow + i;
 			// Keys use the enum name, so renaming an enum member loses its saved amount.
 			items [i].amount = PlayerPrefs.GetInt (string.Format ("{0}_amount", items [i].kind), 3);
 		}

@@ -291,9 +291,9 @@ namespace halloween
         {
             GameObject particle = Instantiate(pfExplosion, transform.localPosition, Quaternion.identity);
             particle.transform.SetParent(transform.parent, false);
-            // Kinds at or after normal12_1Kind in the enum play the explosion sound, so this
+            // Kinds at or after item_time in the enum play the explosion sound, so this
             // depends on the enum's declaration order.
-            particle.GetComponent<TimedDestroy>().SetSound((int)type >= (int)enumBubbleKind.normal12_1Kind ? true : false);
+            particle.GetComponent<TimedDestroy>().SetSound(type >= enumBubbleKind.item_time);
             GetComponent<CircleCollider2D>().enabled = false;
             Destroy(this.gameObject);
         }
@@ -330,7 +330,7 @@ namespace halloween
         {
             GameObject particle = Instantiate(pfExplosion, transform.localPosition, Quaternion.identity);
             particle.transform.SetParent(transform.parent, false);
-            particle.GetComponent<TimedDestroy>().SetSound((int)type >= (int)enumBubbleKind.normal12_1Kind ? true : false);
+            particle.GetComponent<TimedDestroy>().SetSound(type >= enumBubbleKind.item_time);
             Destroy(this.gameObject);
         }
 

@@ -241,10 +241,10 @@ namespace halloween
                 {
                     if (mbSpecialSpawned == false)
                     {
-                        // Random.Range with int bounds excludes the upper bound, so item_x_snow
+                        // Random.Range with int bounds excludes the upper bound, so item_snow
                         // itself is never chosen here. Only the kinds from item_x_eyebomb up to
-                        // the one before item_x_snow can appear.
-                        _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_x_snow);
+                        // the one before item_snow can appear.
+                        _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_snow);
                     }
                     else
                     {
@@ -256,7 +256,7 @@ namespace halloween
                     // The roll hits 1 value out of 100 (0-99), so this is a 1% chance per row.
                     if (mbUsableSpecialItem && UnityEngine.Random.Range(0, 100) == 9)
                     {
-                        _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_x_snow);
+                        _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_snow);
                         mbSpecialSpawned = true;
                     }
                 }
@@ -265,7 +265,7 @@ namespace halloween
             {
                 if (mbUsableSpecialItem && UnityEngine.Random.Range(0, 100) == 9)
                 {
-                    _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_x_snow);
+                    _temp[UnityEngine.Random.Range(0, nMax)] = UnityEngine.Random.Range((int)enumBubbleKind.item_x_eyebomb, (int)enumBubbleKind.item_snow);
                 }
             }
 
@@ -456,7 +456,7 @@ namespace halloween
                     enumBubbleKind _type = (bubble.GetComponent<Bubble>().type);
                     if (
                         false == _colors.Contains(_type) && 
-                        (int)_type < 36)
+                        _type < enumBubbleKind.item_time)
                     {
                         _colors.Add(_type);
                     }
@@ -962,7 +962,7 @@ namespace halloween
                     enumBubbleKind kind = bubble.GetComponent<Bubble>().GetKind();
                     // Any kind at or above item_time counts as an item. The search stops at the
                     // first one, so itemList holds at most one bubble.
-                    if ((int)kind >= (int)enumBubbleKind.item_time)
+                    if (kind >= enumBubbleKind.item_time)
                     {
                         itemList.Add(bubble);
                         mbFoundItem = true;
@@ -1387,10 +1387,10 @@ namespace halloween
                 return true;
             }
 
-            // Kinds 43 to 45 block item spawns while one is loaded as the current bubble, so an
+            // Kinds item_eyebomb to item_cannon block item spawns while one is loaded as the current bubble, so an
             // item already in the shooter is never replaced.
-            if (43 <= (int)curBubble.GetComponent<Bubble>().GetKind() &&
-                45 >= (int)curBubble.GetComponent<Bubble>().GetKind())
+            if (enumBubbleKind.item_eyebomb <= curBubble.GetComponent<Bubble>().GetKind() &&
+                enumBubbleKind.item_cannon >= curBubble.GetComponent<Bubble>().GetKind())
             {
                 return false;
             }

@@ -51,10 +51,9 @@ namespace halloween
 
         public int GetSpecialItemIndex()
         {
-            // The integer Range excludes the maximum, so this returns 43, 44 or 45.
-            int kind = Random.Range(43, 46);
-
-            return kind;
+            // The integer Range excludes the maximum, so this returns item_eyebomb, item_pumpkin
+            // or item_cannon.
+            return Random.Range((int)enumBubbleKind.item_eyebomb, (int)enumBubbleKind.item_wheel);
         }
     }
 }
