@@ -719,7 +719,7 @@ namespace halloween
                 SoundManager.Instance.PlayEffect(enumSound.Item_EyeBubble);
                 FindFloatClusters();
 
-                ShockEffect2(eyeBombList, _pos);
+                GatherEffect(eyeBombList, _pos);
 
                 yield return new WaitForSeconds(0.5f);
                 RemoveEyeBombList();
@@ -1218,7 +1218,7 @@ namespace halloween
             }
         }
 
-        public void ShockEffect2(ArrayList _list, Vector3 _posCenter)
+        public void GatherEffect(ArrayList _list, Vector3 _posCenter)
         {
             foreach (GameObject _target in _list)
             {
