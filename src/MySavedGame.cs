@@ -380,9 +380,7 @@ public class MySavedGame : MonoBehaviour {
 	public TimeSpan GetTotalPlayTime(){
 		// Always 100 seconds (1 min 40 s), whatever the real play time, and this is the value
 		// written into the metadata.
-		TimeSpan earlier_play_time = new TimeSpan(0,0,100);
-
-		return earlier_play_time;
+		return new TimeSpan(0,0,100);
 	}
 
     public void DeleteSavedGame(ISavedGameMetadata game, byte[] savedData,

@@ -88,7 +88,7 @@ namespace Ricimi
 
             // Only a slider exactly at 1 counts as on; any other value, such as 0.99, turns music
             // off.
-            DataManager.mbMusic = sliderMusic.value == 1f ? true : false;
+            DataManager.mbMusic = sliderMusic.value == 1f;
             SoundManager.Instance.StartBGM();
 
             SetBGMSprite();
@@ -97,7 +97,7 @@ namespace Ricimi
         public void ButtonEffect() {
             if (mbEnabled) SoundManager.Instance.PlayEffect(enumSound.Button);
 
-            DataManager.mbEffect = sliderEffect.value == 1f ? true : false;
+            DataManager.mbEffect = sliderEffect.value == 1f;
             SetEffectSprite();
         }
 
@@ -122,8 +122,8 @@ namespace Ricimi
 
             // Saving re-reads the controls rather than trusting the live flags, so the stored
             // values always match what is shown.
-            DataManager.mbMusic = sliderMusic.value == 1f ? true : false;
-            DataManager.mbEffect = sliderEffect.value == 1f ? true : false;
+            DataManager.mbMusic = sliderMusic.value == 1f;
+            DataManager.mbEffect = sliderEffect.value == 1f;
             DataManager.mbAlarm = toggleNotification.isOn;
 
             DataManager.Instance.Save();

@@ -214,7 +214,7 @@ namespace halloween
         {
             // Rows alternate between 10 bubbles on even counts and 9 on odd counts.
             // GetMakePosition shifts the 9-bubble rows half a cell (0.25) to the right.
-            bool bEvenFlag = (0 == miMakeCount % 2) ? true : false;
+            bool bEvenFlag = (0 == miMakeCount % 2);
             int nMax = (bEvenFlag) ? 10 : 9;
             int[] _temp = new int[nMax];
 
@@ -314,7 +314,7 @@ namespace halloween
         {
             SoundManager.Instance.PlayEffect(enumSound.Item_TimeStop);
 
-            GameObject objTimeAdd = Instantiate(pfTimeAdd, _pos, Quaternion.identity) as GameObject; 
+            GameObject objTimeAdd = Instantiate(pfTimeAdd, _pos, Quaternion.identity); 
             objTimeAdd.transform.SetParent( transform.parent, false );
             objTimeAdd.SetActive(true);
 
@@ -327,7 +327,7 @@ namespace halloween
             // row. They spawn one every 0.1 s.
             for (int i = 0; i < 10; ++i )
             {
-                GameObject objEraser = Instantiate(pfGhost, new Vector3(-2.21f + 0.5f * i, -2f, 0f), Quaternion.identity) as GameObject;
+                GameObject objEraser = Instantiate(pfGhost, new Vector3(-2.21f + 0.5f * i, -2f, 0f), Quaternion.identity);
                 objEraser.transform.SetParent(transform, false);
                 objEraser.layer = 9;
 
@@ -366,7 +366,7 @@ namespace halloween
 		{
 			for (int i = 0; i < _count; ++i)
 			{
-				GameObject objBubble = Instantiate(pfBubble, D.POS_PF_BUBBLE, Quaternion.identity) as GameObject;
+				GameObject objBubble = Instantiate(pfBubble, D.POS_PF_BUBBLE, Quaternion.identity);
 				objBubble.transform.localPosition = GetMakePosition(_even, i);
                 objBubble.transform.SetParent(transform, false );
 				
@@ -930,7 +930,7 @@ namespace halloween
 
             for (int i = _temp.Count-1; i >= 0; --i)
             {
-                float distance = Vector2.Distance((Vector2)(obj.transform.localPosition), (Vector2)(((GameObject)_temp[i]).transform.localPosition));
+                float distance = Vector2.Distance(obj.transform.localPosition, ((GameObject)_temp[i]).transform.localPosition);
 
                 // 0.55 is just above the 0.5 cell spacing, so only touching neighbours are caught.
                 // The shot bubble itself is at distance 0 and is added too.
@@ -1005,7 +1005,7 @@ namespace halloween
 				    {
 					    for (int i = _temp.Count-1; i >= 0; --i)
 					    {
-						    float distance = Vector2.Distance((Vector2)(target.transform.localPosition), (Vector2)(((GameObject)_temp[i]).transform.localPosition) );
+						    float distance = Vector2.Distance(target.transform.localPosition, ((GameObject)_temp[i]).transform.localPosition );
 						    if (distance < 0.55f)
 						    {
 							    Bubble script = ((GameObject)_temp[i]).GetComponent<Bubble>();
@@ -1095,7 +1095,7 @@ namespace halloween
 				    {
 					    for (int i = _temp.Count-1; i >= 0; --i)
 					    {
-						    float distance = Vector2.Distance(((Vector2)_targetObj.transform.localPosition), (Vector2)(((GameObject)_temp[i]).transform.localPosition) );
+						    float distance = Vector2.Distance(_targetObj.transform.localPosition, ((GameObject)_temp[i]).transform.localPosition );
 						    Bubble script = ((GameObject)_temp[i]).GetComponent<Bubble>();
 						    if (distance < 0.55f && false == script.mbProcessed && false == script.mbRemoved)
 						    {
@@ -1158,7 +1158,7 @@ namespace halloween
 
             for (int i = _temp.Count - 1; i >= 0; --i)
             {
-                float distance = Vector2.Distance((Vector2)_pos, (Vector2)(((GameObject)_temp[i]).transform.localPosition));
+                float distance = Vector2.Distance(_pos, ((GameObject)_temp[i]).transform.localPosition);
 
                 if (distance < bombSize)
                 {
@@ -1298,7 +1298,7 @@ namespace halloween
 
         public void InitShooter()
         {
-            curBubble = Instantiate(pfBubble, D.POS_CUR_BUBBLE, Quaternion.identity) as GameObject;
+            curBubble = Instantiate(pfBubble, D.POS_CUR_BUBBLE, Quaternion.identity);
             curBubble.transform.localPosition = D.POS_CUR_BUBBLE;
             curBubble.transform.SetParent( transform, false );
             Bubble script = curBubble.GetComponent<Bubble>();
@@ -1307,7 +1307,7 @@ namespace halloween
             script.SetProperties(0,0, _kind, false);
             script.gameObject.layer = 0;
 
-            nextBubble = Instantiate(pfBubble, D.POS_NEXT_BUBBLE, Quaternion.identity) as GameObject;
+            nextBubble = Instantiate(pfBubble, D.POS_NEXT_BUBBLE, Quaternion.identity);
             nextBubble.transform.localPosition = D.POS_NEXT_BUBBLE;
             nextBubble.transform.SetParent(transform, false);
             nextBubble.transform.localScale = new Vector3(0.79f, 0.79f, 1f);
@@ -1366,7 +1366,7 @@ namespace halloween
                 enumBubbleKind kind = curBubble.GetComponent<Bubble>().GetKind();
                 Game.instance.SetGhostImage(kind);
                 
-                nextBubble = Instantiate(pfBubble, D.POS_NEXT_BUBBLE, Quaternion.identity) as GameObject;
+                nextBubble = Instantiate(pfBubble, D.POS_NEXT_BUBBLE, Quaternion.identity);
                 nextBubble.transform.localPosition = D.POS_NEXT_BUBBLE;
                 nextBubble.transform.SetParent(transform, false);
                 nextBubble.transform.localScale = new Vector3(0.79f, 0.79f, 1f);
@@ -1447,7 +1447,7 @@ namespace halloween
 
         IEnumerator IESpawnItemBubble(enumBubbleKind _kind, Vector3 _pos)
         {
-            GameObject objItemBubble = Instantiate(pfBubble, _pos, Quaternion.identity) as GameObject;
+            GameObject objItemBubble = Instantiate(pfBubble, _pos, Quaternion.identity);
             objItemBubble.transform.localScale = Vector3.zero;
             // The collider stays off while the item grows from zero scale. The bubble is placed in
             // the shooter, not on the board.
@@ -1579,7 +1579,7 @@ namespace halloween
 
         public void SpawnWarningBat()
         {
-            GameObject objWarn = Instantiate(pfWarningBat, D.POS_BAT_WARNING, Quaternion.identity) as GameObject;
+            GameObject objWarn = Instantiate(pfWarningBat, D.POS_BAT_WARNING, Quaternion.identity);
             objWarn.transform.SetParent(transform.parent, false);
         }
 

@@ -203,13 +203,13 @@ namespace halloween
         /// </summary>
         public void AddTime(int _time)
         {
-            GameObject objTimeText = GameObject.Instantiate(pfTimeText, gameObject.transform.localPosition, Quaternion.identity) as GameObject;
+            GameObject objTimeText = GameObject.Instantiate(pfTimeText, gameObject.transform.localPosition, Quaternion.identity);
             objTimeText.transform.SetParent(transform.parent, false);
 
             // Added time is capped so the remaining time never exceeds MAX_TIME; total play time
             // grows by the same amount.
             float term = MAX_TIME - mfRemainTime;
-            term = Mathf.Min(term, (float)_time);
+            term = Mathf.Min(term, _time);
             mfRemainTime += term;
             mfTotalPlayTime += term;
         }
