@@ -23,9 +23,9 @@ namespace halloween
 
         public void SetShopInfo()
         {
-            // Fills exactly 7 entries, so items and every D.SHOP_ITEM_* table must cover indices 0
-            // to 6.
-            for (int i = 0; i < 7; i++)
+            // Fills exactly D.ITEM_KIND entries, so items and every D.SHOP_ITEM_* table must cover
+            // indices 0 to D.ITEM_KIND - 1.
+            for (int i = 0; i < D.ITEM_KIND; i++)
                 items[i].SetInfo(this, i);
         }
 
