@@ -26,12 +26,12 @@ public class HGhost : MonoBehaviour {
     private void SteerToTarget() {
         // 현재 좌표에서 목표 좌표를 뺀다.
         // 그것을 정규화한다 -> 단위벡터화
-        Vector2 toTarget = (Vector2)transform.position - (Vector2)targetPos;
-        toTarget.Normalize();
+        Vector2 fromTarget = (Vector2)transform.position - (Vector2)targetPos;
+        fromTarget.Normalize();
 
         // 내 오른쪽 방향과 정규화한 벡터를 외적한다.
         // 외적의 값이 양수면 시계방향, 음수면 반시계 방향 >> 이러한 값을 계산함
-        float turn = Vector3.Cross(toTarget, transform.right).z;
+        float turn = Vector3.Cross(fromTarget, transform.right).z;
         // Cross z is the sine of the angle, so turning spans -200 to 200 degrees per second, and
         // is zero when parallel.
         rb.angularVelocity = rotatingSpeed * turn;
