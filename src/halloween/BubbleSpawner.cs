@@ -1387,8 +1387,8 @@ namespace halloween
                 return true;
             }
 
-            // Kinds item_eyebomb to item_cannon block item spawns while one is loaded as the current bubble, so an
-            // item already in the shooter is never replaced.
+            // Kinds item_eyebomb to item_cannon block item spawns while one is loaded as the current
+            // bubble, so an item already in the shooter is never replaced.
             if (enumBubbleKind.item_eyebomb <= curBubble.GetComponent<Bubble>().GetKind() &&
                 enumBubbleKind.item_cannon >= curBubble.GetComponent<Bubble>().GetKind())
             {
