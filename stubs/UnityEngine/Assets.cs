@@ -119,7 +119,6 @@ namespace UnityEngine
         }
 
         public void SetPosition(int index, Vector3 position) { mPositions[index] = position; }
-        public Vector3 GetPosition(int index) => mPositions[index];
     }
 
     public class AudioSource : Behaviour

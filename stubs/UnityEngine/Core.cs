@@ -47,7 +47,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) => Engine.Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) => Engine.Destroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
         public static void DontDestroyOnLoad(Object obj) => Engine.Keep(obj);
 
         public static T Instantiate<T>(T original) where T : Object => Engine.Clone(original, null, null);
@@ -181,8 +180,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => mbEnabled && mGameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
