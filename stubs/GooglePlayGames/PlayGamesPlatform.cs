@@ -97,7 +97,7 @@ namespace GooglePlayGames
         {
             List<KeyValuePair<string, long>> sorted = new List<KeyValuePair<string, long>>(Board(leaderboardId));
             sorted.Sort((a, b) => b.Value.CompareTo(a.Value));
-            LeaderboardScoreData data = new LeaderboardScoreData { Id = leaderboardId, Valid = mUser.authenticated };
+            LeaderboardScoreData data = new LeaderboardScoreData();
             List<IScore> rows = new List<IScore>();
             for (int i = 0; i < sorted.Count; i++)
             {
@@ -209,8 +209,6 @@ namespace GooglePlayGames.BasicApi
 
     public class LeaderboardScoreData
     {
-        public string Id { get; internal set; }
-        public bool Valid { get; internal set; }
         public IScore[] Scores { get; internal set; }
         public IScore PlayerScore { get; internal set; }
     }

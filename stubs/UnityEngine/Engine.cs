@@ -31,7 +31,6 @@ namespace UnityEngine
     {
         internal string mScene;
         public float progress { get; internal set; }
-        public bool isDone { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
     }
 
@@ -405,7 +404,6 @@ namespace UnityEngine
                     sAsync = null;
                     LoadNow(op.mScene);
                     op.progress = 1f;
-                    op.isDone = true;
                 }
             }
             if (sPendingScene != null)
