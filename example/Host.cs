@@ -145,7 +145,8 @@ public static class Host
         for (int i = 0; i < 250 && game != null && !game.mbGameOver && game.State != enumState.TARGETING; i++) Step(1);
     }
 
-    static GameObject FindActive(string name) => GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+    /// <summary>The active object of that name, or of its copy from a prefab.</summary>
+    public static GameObject FindActive(string name) => GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 
     /// <summary>
     /// A button: the first script on the active object of that name with that method, or, for a

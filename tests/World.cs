@@ -65,7 +65,7 @@ public static class World
         return text;
     }
 
-    public static GameObject Find(string name) => GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+    public static GameObject Find(string name) => Host.FindActive(name);
     public static T Find<T>(string name) => Find(name).GetComponent<T>();
     public static string Text(string name) => Find<UnityEngine.UI.Text>(name).text;
 
